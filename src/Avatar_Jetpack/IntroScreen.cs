@@ -26,7 +26,7 @@ namespace Avatar_Jetpack
             {
                 // Checks pads One through Four in order; the first pad with Start pressed wins and
                 // the loop stops.
-                for (PlayerIndex player = 0; player <= PlayerIndex.Three; player++)
+                for (PlayerIndex player = 0; player <= PlayerIndex.Four; player++)
                 {
                     if (GamePad.GetState(player).Buttons.Start == ButtonState.Pressed)
                     {

@@ -22,7 +22,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Storage;
-using Microsoft.Xna.Framework.Storage.PlayerPref;
 
 using Microsoft.Xna.Framework.GamerServices;
 
