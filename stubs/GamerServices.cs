@@ -37,12 +37,16 @@ namespace Microsoft.Xna.Framework.GamerServices
             return result;
         }
 
-        /// <summary>Writes the box as a trace line and answers the focus button, as if A were pressed on it.</summary>
+        /// <summary>
+        /// Writes the box as a trace line and answers the focus button, as if A were pressed on
+        /// it; a box with no button to press is dismissed (null).
+        /// </summary>
         public static IAsyncResult BeginShowMessageBox(string title, string text, IEnumerable<string> buttons, int focusButton,
             MessageBoxIcon icon, AsyncCallback callback, object state)
         {
             Trace.WriteLine(title + ": " + text);
-            return Complete((int?)focusButton, callback, state);
+            bool pressable = focusButton >= 0 && focusButton < new List<string>(buttons).Count;
+            return Complete(pressable ? focusButton : (int?)null, callback, state);
         }
 
         public static int? EndShowMessageBox(IAsyncResult result) { return (int?)((Answer)result).Value; }
