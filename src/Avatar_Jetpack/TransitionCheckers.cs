@@ -12,7 +12,7 @@ namespace Avatar_Jetpack
     {
         public bool Active = false;
         // Fraction of the sweep done, advanced by each PreDraw: 30 frames in all.
-        public float Progress = 0;
+        float Progress = 0;
         const float Step = 1 / 30f;
         GameScreen NextScreen;
         bool Pop;
