@@ -103,9 +103,8 @@ namespace Avatar_Jetpack
             {
                 if (ScaleSpeed < 0.05f)
                 {
-                    // A negative spin always counts as stopped, since only its signed value is
-                    // compared.
-                    if (RotationSpeed < 0.01f)
+                    // The spin counts as stopped once its size, either way round, is below 0.01.
+                    if (Math.Abs(RotationSpeed) < 0.01f)
                     {
                         Moving = false;
                     }
@@ -118,8 +117,9 @@ namespace Avatar_Jetpack
             if (ScaleUp)
             {
                 Scale += ScaleSpeed;
-                // The scale peak shrinks with ScaleSpeed, so each bounce gets smaller as it slows.
-                if (Scale > ScaleSpeed * 15)
+                // The scale peaks above MaxScale by an amount that shrinks with ScaleSpeed, so each
+                // bounce gets smaller as it slows.
+                if (Scale > MaxScale + ScaleSpeed * 15)
                 {
                     ScaleUp = false;
                 }
@@ -165,6 +165,7 @@ namespace Avatar_Jetpack
         int numColums;
         int numBloodRows;
         int numBloodColums;
+        int numParts;
         public void Load(ref Texture2D Texture, ref Texture2D BloodTexture, int numRow, int numCol,int numBloodR,int numBloodCol, int NumParts)
         {
             numBloodRows = numBloodR;
@@ -172,6 +173,7 @@ namespace Avatar_Jetpack
 
             numRows = numRow;
             numColums = numCol;
+            numParts = NumParts;
             Parts = new List<BodyPart>();
             Rand = new Random();
             this.BloodTexture = BloodTexture;
@@ -185,11 +187,10 @@ namespace Avatar_Jetpack
         {
             Rand = new Random();
             Parts = new List<BodyPart>();
-            // The bound Rand.Next(8) + 4 is drawn again each pass, so the number of parts varies
-            // at random from at least 4.
-            for (int i = 0; i < Rand.Next(8) + 4; i++)
+            // As many parts as Load was given; each takes a cell of the sheet's columns by rows.
+            for (int i = 0; i < numParts; i++)
             {
-                Parts.Add(new BodyPart(ref Rand, numRows, numColums, ref Texture, numBloodRows, numBloodColums, ref BloodTexture, inScale));
+                Parts.Add(new BodyPart(ref Rand, numColums, numRows, ref Texture, numBloodColums, numBloodRows, ref BloodTexture, inScale));
             }
             Position = inPos;
             for (int i = 0; i < Parts.Count; i++)

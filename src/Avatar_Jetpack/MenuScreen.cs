@@ -109,7 +109,7 @@ namespace Avatar_Jetpack
             FullBoard.UpdateWorld();
 
             //Select the checkers to pick off
-            BlackCheckerSelector.Rotation.Y = MathHelper.WrapAngle(CheckerSelector.Rotation.Y -= 0.07f);
+            BlackCheckerSelector.Rotation.Y = MathHelper.WrapAngle(BlackCheckerSelector.Rotation.Y -= 0.07f);
             CheckerSelector.Rotation.Y = MathHelper.WrapAngle(CheckerSelector.Rotation.Y -= 0.07f);
 
             // Resetting to the start position every frame stops the per-index offset from adding
