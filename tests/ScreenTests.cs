@@ -1,4 +1,8 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using Avatar_Jetpack;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -33,6 +37,43 @@ namespace Tests
 
             Fixture.Press(Keys.Enter);
             Assert.Same(Game1.MainMenuScreen, Game1.GameScreenStack.Peek());
+        }
+
+        delegate int AttachVirtual(int type, int axes, int buttons, int hats);
+        delegate IntPtr OpenJoystick(int index);
+        delegate int SetVirtualButton(IntPtr joystick, int button, byte value);
+        delegate int DetachVirtual(int index);
+
+        [Fact]
+        public void StartOnTheFourthPadOpensTheMenuForPlayerFour()
+        {
+            // Four virtual SDL game controllers, the fourth holding Start (button 6), read by
+            // MonoGame as pads One to Four when the game's SDL event loop runs.
+            IntPtr sdl = (IntPtr)typeof(Game).Assembly.GetType("Sdl").GetField("NativeLibrary", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+            T Export<T>(string name) => Marshal.GetDelegateForFunctionPointer<T>(NativeLibrary.GetExport(sdl, name));
+            object platform = typeof(Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Fixture.Game);
+            MethodInfo pump = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic);
+            Fixture.Run(() =>
+            {
+                Game1.GameScreenStack.Clear();
+                Game1.GameScreenStack.Push(Game1.Introscreen);
+                IntPtr pad = IntPtr.Zero;
+                for (int i = 0; i < 4; i++)
+                    pad = Export<OpenJoystick>("SDL_JoystickOpen")(Export<AttachVirtual>("SDL_JoystickAttachVirtual")(1, 6, 15, 0));
+                Export<SetVirtualButton>("SDL_JoystickSetVirtualButton")(pad, 6, 1);
+                pump.Invoke(platform, null);
+                Assert.Equal(ButtonState.Pressed, GamePad.GetState(PlayerIndex.Four).Buttons.Start);
+                Game1.Introscreen.Update(new GameTime());
+                Export<SetVirtualButton>("SDL_JoystickSetVirtualButton")(pad, 6, 0);
+                for (int i = 3; i >= 0; i--)
+                    Export<DetachVirtual>("SDL_JoystickDetachVirtual")(i);
+                pump.Invoke(platform, null);
+            });
+            while (MenuScreen.Transition.Active)
+                Fixture.Frames(1);
+            Assert.Equal(PlayerIndex.Four, Game1.GameHelper.FirstPlayerIndex);
+            Assert.Same(Game1.MainMenuScreen, Game1.GameScreenStack.Peek());
+            Game1.GameHelper.FirstPlayerIndex = PlayerIndex.One;
         }
 
         static int SelectedRow()
