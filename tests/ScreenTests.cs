@@ -64,7 +64,6 @@ namespace Tests
                 pump.Invoke(platform, null);
                 Assert.Equal(ButtonState.Pressed, GamePad.GetState(PlayerIndex.Four).Buttons.Start);
                 Game1.Introscreen.Update(new GameTime());
-                Export<SetVirtualButton>("SDL_JoystickSetVirtualButton")(pad, 6, 0);
                 for (int i = 3; i >= 0; i--)
                     Export<DetachVirtual>("SDL_JoystickDetachVirtual")(i);
                 pump.Invoke(platform, null);
