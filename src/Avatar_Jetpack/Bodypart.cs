@@ -9,8 +9,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
-using Microsoft.Xna.Framework.GamerServices;
-
 namespace Avatar_Jetpack
 {
     public class BloodSplatter
