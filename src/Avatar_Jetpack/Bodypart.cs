@@ -74,13 +74,13 @@ namespace Avatar_Jetpack
             Moving = true;
             Position = EmitterPos;
             // Each axis gets a random sign and a speed from 0 to 4 pixels per frame.
-            int Val = (Rand.Next(2) == 1) ? 1 : -1;
-            Velocity.X = (float)(Val * Rand.NextDouble() * 4);
-            Val = (Rand.Next(2) == 1) ? 1 : -1;
-            Velocity.Y = (float)(Val * Rand.NextDouble() * 4);
+            int Sign = (Rand.Next(2) == 1) ? 1 : -1;
+            Velocity.X = (float)(Sign * Rand.NextDouble() * 4);
+            Sign = (Rand.Next(2) == 1) ? 1 : -1;
+            Velocity.Y = (float)(Sign * Rand.NextDouble() * 4);
 
             Rotation = (float)(Rand.NextDouble() * MathHelper.Pi * 2);
-            RotationSpeed = (float)(Rand.NextDouble() / 5) * ((Rand.Next(2) == 1) ? 1 : -1); ;
+            RotationSpeed = (float)(Rand.NextDouble() / 5) * ((Rand.Next(2) == 1) ? 1 : -1);
             ScaleSpeed = (float)(Rand.NextDouble() / 4);
             Scale = 1;
             ScaleUp = true;
@@ -89,12 +89,12 @@ namespace Avatar_Jetpack
         {
             Position += Velocity;
 
-            float Val = 0.97f;//Multiplier
+            float Damping = 0.97f;
 
-            Velocity *= Val;
-            RotationSpeed *= Val;
+            Velocity *= Damping;
+            RotationSpeed *= Damping;
             // Scale speed decays more slowly (0.99) than velocity and spin (0.97).
-            ScaleSpeed *= (Val + 0.02f);//Compressing ScaleSpeed;
+            ScaleSpeed *= (Damping + 0.02f);//Compressing ScaleSpeed;
 
             //If the velocity, rotation, and scaling has stopped, it isn't moving
             if (Velocity.Length() < 1)
