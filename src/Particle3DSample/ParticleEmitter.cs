@@ -51,27 +51,26 @@ namespace Particle3DSample
                 // Work out how fast the emitter moved during the last frame.
                 Vector3 velocity = (newPosition - previousPosition) / dt;
 
-                // This holds seconds, not a count. Example: spacing 0.01, leftover 0.004 and dt
-                // 0.016 give 0.020, which spawns one particle and carries 0.010 over, because the
-                // loop test is strict.
-                float particlesToSpawn = timeLeftOver + dt;
+                // Example: spacing 0.01, leftover 0.004 and dt 0.016 give 0.020, which spawns one
+                // particle and carries 0.010 over, because the loop test is strict.
+                float timeToSpend = timeLeftOver + dt;
 
-                float i = -timeLeftOver;
+                float currentTime = -timeLeftOver;
 
                 // If we had any particles left over last frame,
                 // use them up before generating any new ones.
 
                 // Keep spawning particles until we have used
                 // up all the time that passed since last frame.
-                while (particlesToSpawn > timeBetweenParticles)
+                while (timeToSpend > timeBetweenParticles)
                 {
-                    i += timeBetweenParticles;
+                    currentTime += timeBetweenParticles;
 
-                    particlesToSpawn -= timeBetweenParticles;
+                    timeToSpend -= timeBetweenParticles;
 
-                    // Places each particle along this frame's movement. In the example, i is 0.006
-                    // and dt is 0.016, which gives 0.375 of the way.
-                    float newParticlePosRatio = i / dt;
+                    // Places each particle along this frame's movement. In the example, currentTime
+                    // is 0.006 and dt is 0.016, which gives 0.375 of the way.
+                    float newParticlePosRatio = currentTime / dt;
 
                     //Lerp the transform of the particle
                     Vector3 newParticlePos = Vector3.Lerp(previousPosition,
@@ -84,7 +83,7 @@ namespace Particle3DSample
                 }
 
                 //If any time is left, carry it over to next frame.
-                timeLeftOver = particlesToSpawn;
+                timeLeftOver = timeToSpend;
 
             }
 
