@@ -64,7 +64,7 @@ namespace Tests
 
             HighScoreManager restarted = Start();
             restarted.FindLocalInfo();
-            Assert.Equal(2, restarted.TotalKills);
+            Assert.Equal(2, restarted.TotalWins);
             var space = new Highscore[20];
             Assert.Equal(1, restarted.hsc.GetHighscores(space));
             Assert.Equal(1, space[0].Loses);
@@ -79,11 +79,11 @@ namespace Tests
             for (int i = 0; i < 3; i++)
                 manager.AddWin(PlayerIndex.One);
             manager.FindLocalInfo();
-            Assert.Equal(8, manager.TotalKills);
+            Assert.Equal(8, manager.TotalWins);
 
             HighScoreManager globalOnly = Start();
             globalOnly.FindLocalInfo();
-            Assert.Equal(6, globalOnly.TotalKills);
+            Assert.Equal(6, globalOnly.TotalWins);
         }
 
         [Fact]
@@ -118,7 +118,7 @@ namespace Tests
             manager.FindLocalInfo();
             manager.AddWin(PlayerIndex.One);
             manager.Update(new GameTime());
-            Assert.Equal(0, manager.TotalKills);
+            Assert.Equal(0, manager.TotalWins);
             Assert.False(File.Exists(ScoreFile));
         }
 

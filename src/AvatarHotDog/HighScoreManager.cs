@@ -16,9 +16,9 @@ namespace AvatarHotDog
     /// </summary>
     public class HighScoreManager
     {
-        private int TotalDeaths = 0;
+        private int TotalLosses = 0;
         Highscore[] LocalScores = new Highscore[20];
-        public int TotalKills = 0;
+        public int TotalWins = 0;
 
         // This is true if some information on the user has already been found
         // if we are able to get some information about this user and he won some rounds in the past we
@@ -54,8 +54,8 @@ namespace AvatarHotDog
             hsc.GoodToGetStorage = true;
 
             hsc.Enabled = true;
-            TotalKills = 0;
-            TotalDeaths = 0;
+            TotalWins = 0;
+            TotalLosses = 0;
             // The local table is replaced here but the global table is kept, so earlier global
             // results stay in memory until GetHighScores reloads them.
             LocalScores = new Highscore[20];
@@ -72,17 +72,17 @@ namespace AvatarHotDog
         public void AddWin(PlayerIndex index)
         {
             // Trial mode and missing storage both drop the result without counting it, so a loss
-            // in trial mode never reaches TotalDeaths.
+            // in trial mode never reaches TotalLosses.
             if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == false)
                 if (HighscoreComponent.Global.storage_ != null)
                 {
-                    TotalKills++;
+                    TotalWins++;
                     // The count goes up even before LocalInfoFound is set, but it is only saved
                     // once earlier results are merged. That way a save never writes totals that
                     // leave out the player's past games.
                     if (LocalInfoFound)
                     {
-                        hsc.AddScore(index, TotalKills, TotalDeaths);
+                        hsc.AddScore(index, TotalWins, TotalLosses);
                         MessageSystem.AddSecretMessage("Win Recorded");
                     }
                 }
@@ -96,10 +96,10 @@ namespace AvatarHotDog
             if (Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode == false)
                 if (HighscoreComponent.Global.storage_ != null)
                 {
-                    TotalDeaths++;
+                    TotalLosses++;
                     if (LocalInfoFound)
                     {
-                        hsc.AddScore(index, TotalKills, TotalDeaths);
+                        hsc.AddScore(index, TotalWins, TotalLosses);
                         MessageSystem.AddSecretMessage("Loss Recorded");
                     }
                 }
@@ -137,13 +137,13 @@ namespace AvatarHotDog
                             if (LocalScores[i] != null)
                             {
                                 // Local rows are added to the running totals, so two matching
-                                // local rows add up. With 3 wins now and a saved 5, TotalKills
+                                // local rows add up. With 3 wins now and a saved 5, TotalWins
                                 // becomes 8.
                                 if (LocalScores[i].Gamer == ID)
                                 {
                                     LocalInfoFound = true;
-                                    TotalKills += LocalScores[i].Wins;
-                                    TotalDeaths += LocalScores[i].Loses;
+                                    TotalWins += LocalScores[i].Wins;
+                                    TotalLosses += LocalScores[i].Loses;
                                 }
                             }
                         }
@@ -157,13 +157,13 @@ namespace AvatarHotDog
                                 {
                                     // Global rows only raise a total and never add to it. A global
                                     // 6 wins against a local total of 8 leaves 8.
-                                    if (GlobalScores[i].Wins > TotalKills)
+                                    if (GlobalScores[i].Wins > TotalWins)
                                     {
-                                        TotalKills = GlobalScores[i].Wins;
+                                        TotalWins = GlobalScores[i].Wins;
                                     }
-                                    if (GlobalScores[i].Loses > TotalDeaths)
+                                    if (GlobalScores[i].Loses > TotalLosses)
                                     {
-                                        TotalDeaths = GlobalScores[i].Loses;
+                                        TotalLosses = GlobalScores[i].Loses;
                                     }
                                 }
                             }
@@ -207,7 +207,7 @@ namespace AvatarHotDog
                     NumGlobalScores = HighscoreComponent.Global.GetHighscores(GlobalScores);
                     NumLocalScores = HighscoreComponent.Global.GetHighscores(LocalScores, Game1.GameHelper.FirstPlayerIndex);
 
-                    // this makes sure there are no duplicate gamers, if there are, it keeps only the higher score (more kills)
+                    // this makes sure there are no duplicate gamers, if there are, it keeps only the higher score (more wins)
                     HighscoreComponent.Global.PurgeDuplicates(Game1.GameHelper.FirstPlayerIndex);
 
                 }
@@ -226,7 +226,7 @@ namespace AvatarHotDog
                 float Size = 0.4f;
                 string scoreString;
                 // Horizontal offset of the W/L column from the name column.
-                float FlipIdx = 280.0f;
+                float ScoreColumnOffset = 280.0f;
                 // Any exception while drawing the names ends the score text for this frame without
                 // reporting it.
                 try
@@ -238,7 +238,7 @@ namespace AvatarHotDog
                         Game1.spriteBatch.DrawString(GlobalModelLibrary.Font,
                        (i + 1).ToString() + ") " + GlobalScores[i].Gamer.ToString(), new Vector2(startX, startY + i * YSpacing) + OffsetPos, UnselectedColor, 0,
                        Vector2.Zero, Size, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(GlobalModelLibrary.Font, scoreString, new Vector2(startX + FlipIdx, startY + i * YSpacing) + OffsetPos, UnselectedColor, 0,
+                        Game1.spriteBatch.DrawString(GlobalModelLibrary.Font, scoreString, new Vector2(startX + ScoreColumnOffset, startY + i * YSpacing) + OffsetPos, UnselectedColor, 0,
                                         Vector2.Zero, Size, SpriteEffects.None, 0);
 
                     }
@@ -250,7 +250,7 @@ namespace AvatarHotDog
                         Game1.spriteBatch.DrawString(GlobalModelLibrary.Font,
                        LocalScores[i].Gamer.ToString(), new Vector2(startX, startY + i * YSpacing) + OffsetPos, SelectedColor, 0,
                        Vector2.Zero, Size, SpriteEffects.None, 0);
-                        Game1.spriteBatch.DrawString(GlobalModelLibrary.Font, scoreString, new Vector2(startX + FlipIdx, startY + i * YSpacing) + OffsetPos, SelectedColor, 0,
+                        Game1.spriteBatch.DrawString(GlobalModelLibrary.Font, scoreString, new Vector2(startX + ScoreColumnOffset, startY + i * YSpacing) + OffsetPos, SelectedColor, 0,
                                         Vector2.Zero, Size, SpriteEffects.None, 0);
                     }
                 }
